@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class BuildingPlaces : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}
