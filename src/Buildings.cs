@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 // klasa zawierajaca wszyskie mozliwe do kupienia/wybudowania budynki oraz ich miejsca ich budowania 
+public enum buildingType { factory, magazine, shop }
 [System.Serializable]
 public class factoryDatas
 {

@@ -10,6 +10,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 
+public enum selectedColor { defaultColor, enableColor, disableColor }
+
 public class ifCount : MonoBehaviour
 {
     public enum type {money, itemCount, magazinePlace}
