@@ -139,4 +139,9 @@ public class ItemMenu : MonoBehaviour
     {
         FindObjectOfType<ReceptesWindow>().LoadRecipte(this.recipte);
     }
+    // wlozenie itemu do pierwszego wolnego miejsca
+    public void putItem()
+    {
+        FindObjectOfType<CraftingConteiner>().addItem(this.titem);
+    }
 }

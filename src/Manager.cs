@@ -117,6 +117,7 @@ public class Manager : MonoBehaviour
 
     void Start()
     {
+        dynamicMoney = startMoney;
         Save.load();
         
         if(isTutorialActive) { tutorialIndex--;changeTutorialStep(); }
