@@ -125,9 +125,8 @@ namespace UnityEngine
             clock += deltaTime;
             Time.time = (float)clock;
             Time.deltaTime = deltaTime;
-            var behaviours = objects.Where(g => g.InScene).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
-            foreach (var m in behaviours)
-                if (m.enabledState && !m.started && !m.destroyed) { m.started = true; Send(m, "Start"); }
+            var behaviours = Behaviours();
+            StartPending(behaviours);
             foreach (var m in behaviours)
                 if (m.enabledState && m.started && !m.destroyed) Send(m, "Update");
             Call due;
@@ -149,6 +148,15 @@ namespace UnityEngine
             Input.mouseScrollDelta = default;
         }
 
+        static List<MonoBehaviour> Behaviours() => objects.Where(g => g.InScene).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+
+        // Start comes before the frame's input too, as Unity's event system dispatches input in Update.
+        static void StartPending(List<MonoBehaviour> behaviours = null)
+        {
+            foreach (var m in behaviours ?? Behaviours())
+                if (m.enabledState && !m.started && !m.destroyed) { m.started = true; Send(m, "Start"); }
+        }
+
         public static void Wait(float seconds)
         {
             for (int i = 0, n = Math.Max(1, (int)Math.Round(seconds / FrameTime)); i < n; i++) Frame();
@@ -157,6 +165,7 @@ namespace UnityEngine
         // A Button's onClick when active and interactable, a Toggle flips, a world object gets OnMouseDown, a frame, OnMouseUp.
         public static void Click(GameObject g)
         {
+            StartPending();
             if (!g.activeInHierarchy) return;
             if (g.TryGetComponent(out Button button)) { if (button.interactable) Try(button.onClick.Invoke); }
             else if (g.TryGetComponent(out Toggle toggle)) { if (toggle.interactable) Try(() => toggle.isOn = !toggle.isOn); }
@@ -171,12 +180,14 @@ namespace UnityEngine
 
         public static void Hover(GameObject g)
         {
+            StartPending();
             foreach (var h in g.components.OfType<IPointerEnterHandler>().ToList()) Try(() => h.OnPointerEnter(new PointerEventData()));
             Frame();
         }
 
         public static void Leave(GameObject g)
         {
+            StartPending();
             foreach (var h in g.components.OfType<IPointerExitHandler>().ToList()) Try(() => h.OnPointerExit(new PointerEventData()));
             Frame();
         }
@@ -184,6 +195,7 @@ namespace UnityEngine
         // Types the text into the field and ends the edit.
         public static void Type(GameObject g, string text)
         {
+            StartPending();
             if (!g.activeInHierarchy || !g.TryGetComponent(out TMP_InputField field)) return;
             field.text = text;
             Try(() => field.onEndEdit.Invoke(text));
