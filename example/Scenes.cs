@@ -72,6 +72,14 @@ public static class Scenes
         return menu;
     }
 
+    // A list entry prefab: a Button and an ItemMenu whose click calls the chosen ItemMenu method.
+    static GameObject ButtonEntry(string name, System.Func<ItemMenu, UnityAction> onClick)
+    {
+        var entry = Prefab(name);
+        entry.AddComponent<Button>().onClick.AddListener(onClick(Entry(entry)));
+        return entry;
+    }
+
     static TMP_InputField CountField(Transform parent, UnityAction<int> change)
     {
         Step("Minus", parent, change, -1);
@@ -205,9 +213,7 @@ public static class Scenes
         manager.factoryWindow = factoryWindow.gameObject;
         var fw = factoryWindow.gameObject.AddComponent<FactoryWindow>();
         fw.recpteListObject = Node("Recipes", factoryWindow);
-        var recipeEntry = Prefab("RecipeEntry");
-        recipeEntry.AddComponent<Button>().onClick.AddListener(Entry(recipeEntry).factoryOpenRecepte);
-        fw.recipteListPrefab = recipeEntry;
+        fw.recipteListPrefab = ButtonEntry("RecipeEntry", menu => menu.factoryOpenRecepte);
         var required = Prefab("RequiredItem");
         var requiredMenu = Entry(required, true);
         requiredMenu.ifcount = requiredMenu.countText.gameObject.AddComponent<ifCount>();
@@ -301,9 +307,7 @@ public static class Scenes
         manager.recepteWindow = recipes.gameObject;
         var rw = recipes.gameObject.AddComponent<ReceptesWindow>();
         rw.recpteListObject = Node("Recipes", recipes);
-        var recipeChoice = Prefab("RecipeEntry");
-        recipeChoice.AddComponent<Button>().onClick.AddListener(Entry(recipeChoice).selectRecipte);
-        rw.recipteListPrefab = recipeChoice;
+        rw.recipteListPrefab = ButtonEntry("RecipeEntry", menu => menu.selectRecipte);
         var crafting = rw.craftingPlace = Node("Crafting", recipes, false);
         rw.recepteIcon = With<Image>("Icon", crafting.transform);
         rw.recepteText = Label("Name", crafting.transform);
@@ -315,8 +319,7 @@ public static class Scenes
         place.wrong = Node("Wrong", slot.transform, false);
         place.good = Node("Good", slot.transform, false);
         rw.availableItemsPlace = Node("Items", crafting.transform);
-        var pick = rw.availableItemPrefab = Prefab("Pick");
-        pick.AddComponent<Button>().onClick.AddListener(Entry(pick).putItem);
+        rw.availableItemPrefab = ButtonEntry("Pick", menu => menu.putItem);
         rw.wrongText = Label("WrongText", crafting.transform, "Te składniki nie pasują do receptury!");
         rw.wrongText.color = new Color(1, 0, 0, 0);
         var note = rw.NotificationObject = Node("Notification", recipes, false);

@@ -8,15 +8,19 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public abstract class Play
+public abstract class Play : IDisposable
 {
+    readonly string prefs = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid() + ".prefs.json");
+
     // Each test has its own PlayerPrefs file.
     protected Play()
     {
         Scenes.Register();
-        Environment.SetEnvironmentVariable("PLAYERPREFS", Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid() + ".prefs.json"));
+        Environment.SetEnvironmentVariable("PLAYERPREFS", prefs);
         PlayerPrefs.Reload();
     }
+
+    public void Dispose() => File.Delete(prefs);
 
     protected static Manager Game => Manager.instance;
     protected static Item ItemNamed(string name) => GameData.Items.First(i => i.Name == name);
