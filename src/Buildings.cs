@@ -125,6 +125,10 @@ public class Buildings : MonoBehaviour
                 {
                     isLoaded.Add(true);
                 }
+                else
+                {
+                    isLoaded[i] = true;
+                }
             }
             i++;
         }

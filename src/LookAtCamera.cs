@@ -32,7 +32,7 @@ public class LookAtCamera : MonoBehaviour
         usedPos -= transform.position;
         
         // direction is the up vector passed to LookAt; the default (1,0,0) uses world X as up.
-        transform.LookAt(usedPos, direction);
+        transform.LookAt(transform.position + usedPos, direction);
         transform.Rotate(offset);
     }
 }

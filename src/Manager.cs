@@ -382,7 +382,7 @@ public class Manager : MonoBehaviour
     public bool isItemsUnlocked(Item[] items)
     {
         bool r = true;
-        if((from e in shopItems where e.item select e).Count() > 0)
+        if(isArraryInArray(getunlockItems().ToArray(), items, true))
         {
             return true;
         }

@@ -105,7 +105,6 @@ public class ReceptesWindow : MonoBehaviour
     /// </summary>
     public void LoadRecipte(recipte recepteToUnlock){
 
-        loadItems();
         craftingPlace.SetActive(true);
         Manager.destroyChildrens(itemPlacesObject);
 
@@ -116,6 +115,7 @@ public class ReceptesWindow : MonoBehaviour
 
         activeRecepte = recepteToUnlock;
         actualItems.Clear();
+        loadItems();
 
         CraftingConteiner.Instance.updateObjects();
         CraftingConteiner.Instance.craftButton.interactable = false;

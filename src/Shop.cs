@@ -37,10 +37,11 @@ public class Shop : MonoBehaviour
         for (int i = 0; i < count; i++)
         {
             ShopItem item = Manager.get().shopItems[index];
-            if (Magazine.isFit(item.item, item.count) && Manager.get().dynamicMoney >= item.price)
+            float price = item.price * Manager.get().shopItemMultiplayers[index];
+            if (Magazine.isFit(item.item, item.count) && Manager.get().dynamicMoney >= price)
             {
-                Manager.instance.dynamicMoney -= item.price;
-                Manager.instance.money -= item.price;
+                Manager.instance.dynamicMoney -= price;
+                Manager.instance.money -= price;
                 Magazine.addItem(item.item, item.count);
             }
         }

@@ -35,6 +35,7 @@ public class CraftTests : Play
 
         Click("Canvas/RecipesWindow/Recipes/0");
         Assert.Equal("", Text(Crafting + "Slots/0/Name"));
+        Assert.Equal("Ruda żelaza", Text(Crafting + "Items/0/Name"));
         Assert.False(Shown(Crafting + "Slots/0/Good"));
         Click(Crafting + "Items/0");
         Click(Crafting + "Items/0");
@@ -68,6 +69,11 @@ public class CraftTests : Play
         Assert.True(Shown("BuildingPlaces/Place0/Factory(Clone)/effects"));
         Assert.Equal(8, Stock("Ruda żelaza"));
         Assert.Equal(9, Stock("Węgiel"));
+        // a later building leaves the running factory as it is
+        Click("Canvas/FactoryWindow/Close");
+        Build(2, "Magazine");
+        Assert.Equal(8, Stock("Ruda żelaza"));
+        Click("BuildingPlaces/Place0/Factory(Clone)");
         float before = Game.dynamicMoney;
         Host.Wait(10);
         Assert.Equal(1, Stock("Metal"));
@@ -134,7 +140,8 @@ public class CraftTests : Play
         (window.itemPrefabs, window.listPrefab) = (entry, entry);
         window.updateRecepte(Metal);
         Assert.Equal(2, window.itemPlace.transform.childCount);
+        // Metal only: Tools needs Metal, which is still locked
         window.UpdateList();
-        Assert.Equal(2, window.listObject.transform.childCount);
+        Assert.Equal(1, window.listObject.transform.childCount);
     }
 }

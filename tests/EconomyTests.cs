@@ -91,12 +91,14 @@ public class EconomyTests : Play
         Assert.Equal(20, Stock("Węgiel"));
         Assert.Equal(9950 - 60, Game.dynamicMoney);
 
+        Game.shopItemMultiplayers[2] = 2;
         Type("Canvas/ShopWindow/Items/2/Count", 7);
+        Assert.Equal("Cena : <b>280$</b>", Text("Canvas/ShopWindow/Items/2/Price"));
         Click("Canvas/ShopWindow/Items/2/Buy");
         Assert.Equal(70, Stock("Piasek"));
         Click("Canvas/ShopWindow/Items/3/Buy");
         Assert.Equal(0, Stock("Drewno"));
-        Assert.Equal(9890 - 140, Game.dynamicMoney);
+        Assert.Equal(9890 - 280, Game.dynamicMoney);
         Assert.True(At("Canvas/ShopWindow/FullText").GetComponent<TMPro.TextMeshProUGUI>().color.a > 0.5f);
     }
 

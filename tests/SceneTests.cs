@@ -132,6 +132,11 @@ public class SceneTests : Play
         var before = label.rotation.eulerAngles.ToString();
         Host.Keys(new[] { KeyCode.RightArrow }, 1);
         Assert.NotEqual(before, label.rotation.eulerAngles.ToString());
+        // the label, 3 above the origin, faces the camera itself
+        var probe = new GameObject("Probe").transform;
+        probe.position = label.position;
+        probe.LookAt(At("MainCamera").transform.position, new Vector3(1, 0, 0));
+        Assert.Equal(probe.rotation.eulerAngles.ToString(), label.rotation.eulerAngles.ToString());
         Host.Keys(new[] { KeyCode.LeftArrow }, 1);
         Assert.Equal(before, label.rotation.eulerAngles.ToString());
     }
