@@ -45,7 +45,7 @@ public class FactoryWindow : MonoBehaviour
     void Update()
     {
         // jezeli item jest activny fabryaka dziala i recipte nie jest nullem zmodyfikuj progress bar na podstwaie obecnego czasu i docelwoego czasu
-        if (thisFactory.isActive && thisFactory.recipte != null)
+        if (thisFactory != null && thisFactory.isActive && thisFactory.recipte != null)
         {
             progressBar.fillAmount = thisFactory.actulalTime / thisFactory.targetTime;
         }

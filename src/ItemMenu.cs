@@ -35,6 +35,10 @@ public class ItemMenu : MonoBehaviour
     {
         load();
     }
+    private void OnDestroy()
+    {
+        Manager.instance.OnMagazineUpdated.Remove(new UnityAction(loadItemDatas));
+    }
     public void changeItem(Item it)
     {
         titem = it;
@@ -46,7 +50,8 @@ public class ItemMenu : MonoBehaviour
         // za kazdym razem na update  magazynu wykonyuj sie metoda przypsanie itema
         if(countText != null && titem != null)
         {
-            // dodawnie na liste  akzedwgoeu dodania do magazynu 
+            // dodawnie na liste  akzedwgoeu dodania do magazynu (raz, bez powtorzen)
+            Manager.get().OnMagazineUpdated.Remove(new UnityAction(loadItemDatas));
             Manager.get().OnMagazineUpdated.Add(new UnityAction(loadItemDatas));
             if(ifcount != null)
             {
@@ -96,7 +101,7 @@ public class ItemMenu : MonoBehaviour
         {
             if(nameText != null)
             {
-                nameText.text = titem.name;
+                nameText.text = titem.Name;
             }
             if(icon != null)
             {

@@ -458,7 +458,7 @@ public class Manager : MonoBehaviour
 
     public static bool isListInList<T>(List<T> list, List<T> search, bool requireAll = true)
     {
-        return isArraryInArray(list.ToArray(), search.ToArray(), true);
+        return isArraryInArray(list.ToArray(), search.ToArray(), requireAll);
     }
 
     public static bool isArraryInArray<T>(T[] array, T[] search, bool requireAll = true)

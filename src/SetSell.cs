@@ -21,9 +21,11 @@ public class SetSell : MonoBehaviour
     {
         count = 0;
         changeCount(1);
+        price = (int)item.price;
+        priceField.text = price.ToString();
         
-        countField.onEndEdit.AddListener(new UnityEngine.Events.UnityAction<string>((string a)=> {        changeCount(int.Parse(countField.text) - count);   } ));
-        priceField.onEndEdit.AddListener(new UnityEngine.Events.UnityAction<string>((string a)=> {        changePrice( int.Parse(priceField.text) - price ); } ));
+        countField.onEndEdit.AddListener(new UnityEngine.Events.UnityAction<string>((string a)=> {        changeCount(int.TryParse(countField.text, out var entered) ? entered - count : 0);   } ));
+        priceField.onEndEdit.AddListener(new UnityEngine.Events.UnityAction<string>((string a)=> {        changePrice(int.TryParse(priceField.text, out var entered) ? entered - price : 0); } ));
 
         if (item.lastMofified)
         {
@@ -32,7 +34,7 @@ public class SetSell : MonoBehaviour
         else
         {
             lastPrice.gameObject.SetActive(true);
-            lastPrice.text = $"Zysk ze sprzedaży : {sell.getDemandCount(item.item, price) * item.count * item.price}$";
+            lastPrice.text = $"Zysk ze sprzedaży : {sell.getDemandCount(item.item, item.price) * item.count * item.price}$";
         }
 
         CreatePrice.text = $"Cena produkcji \n{Manager.get().getCreateCost(item.item, 1f)}$";

@@ -18,7 +18,7 @@ public class ShopObject : MonoBehaviour
     {
         count = 0;
         changeCount(1);
-        field.onEndEdit.AddListener(new UnityEngine.Events.UnityAction<string>((string a) => changeCount(int.Parse(field.text) - count)));
+        field.onEndEdit.AddListener(new UnityEngine.Events.UnityAction<string>((string a) => changeCount(int.TryParse(field.text, out var entered) ? entered - count : 0)));
 
         if (TryGetComponent<ItemMenu>(out ItemMenu I))
         {
