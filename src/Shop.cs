@@ -37,7 +37,7 @@ public class Shop : MonoBehaviour
         for (int i = 0; i < count; i++)
         {
             ShopItem item = Manager.get().shopItems[index];
-            float price = item.price * Manager.get().shopItemMultiplayers[index];
+            float price = getItemPrice(item.item);
             if (Magazine.isFit(item.item, item.count) && Manager.get().dynamicMoney >= price)
             {
                 Manager.instance.dynamicMoney -= price;
