@@ -74,9 +74,9 @@ public class sell : MonoBehaviour
         }
         else
         {
-            double sellprice = (float)shopItems.First().price / (float)shopItems.First().count;
+            double sellprice = shopItems.First().price / shopItems.First().count;
 
-            if (sellprice >= (float)price) { return 1; }
+            if (sellprice >= price) { return 1; }
 
             if(price - sellprice >= 2) { return 0; }
             return 0.01f;
