@@ -61,9 +61,6 @@ public class autoShopObject : MonoBehaviour
         // but the window below still reloads and the panel still closes.
         if(TryGetComponent<ItemMenu>(out IM) && Manager.instance.dynamicMoney >= Shop.getItemPrice(IM.titem)*count){
             
-            var items = Manager.instance.shopItems.ToList().Where((e)=> e.item == IM.titem);
-            var shopItem = items.First();
-
         Shop.setAutoItem(IM.titem, count);
         }
 
