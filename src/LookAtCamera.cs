@@ -20,13 +20,13 @@ public class LookAtCamera : MonoBehaviour
         Vector3 usedPos = Vector3.zero;
         
         if(x){
-            usedPos.x = cam.transform.position.x;
+            usedPos.x = cam.position.x;
         }
         if(y){
-            usedPos.y = cam.transform.position.y;
+            usedPos.y = cam.position.y;
         }
         if(z){
-            usedPos.z = cam.transform.position.z;
+            usedPos.z = cam.position.z;
         }
 
         usedPos -= transform.position;

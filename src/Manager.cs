@@ -411,7 +411,7 @@ public class Manager : MonoBehaviour
         else
         {
             isTutorialActive = false;
-            tso.gameObject.gameObject.SetActive(false);
+            tso.gameObject.SetActive(false);
         }
     }
 
