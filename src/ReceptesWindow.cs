@@ -135,25 +135,25 @@ public class ReceptesWindow : MonoBehaviour
     /// </summary>
     public void checkRecepte(){
         if(activeRecepte == null) return;
-        bool A=true;
+        bool allCorrect=true;
 
         for (int i = 0; i < activeRecepte.ingredients.Length; i++)
         {
             if(actualItems[i] ==null || activeRecepte.ingredients.ToList().IndexOf(actualItems[i]) ==-1){
-                A = false;
+                allCorrect = false;
                 // Child i of CraftingConteiner's transform is treated as slot i.
-                if(CraftingConteiner.Instance.transform.GetChild(i).TryGetComponent<RecipteItemPlace>(out var aa)){
-                aa.showBad();
+                if(CraftingConteiner.Instance.transform.GetChild(i).TryGetComponent<RecipteItemPlace>(out var place)){
+                place.showBad();
                 }
             }else{
-                 if(CraftingConteiner.Instance.transform.GetChild(i).TryGetComponent<RecipteItemPlace>(out var aa)){
-                aa.showGood();
+                 if(CraftingConteiner.Instance.transform.GetChild(i).TryGetComponent<RecipteItemPlace>(out var place)){
+                place.showGood();
                 }
             }
         }
 
 
-        if(A){
+        if(allCorrect){
 
             // The notification shows the result, with the recipe's ingredients listed below it.
             NotificationObject.SetActive(true);
